@@ -2,6 +2,7 @@
 // can't be had here. It keeps one plain world in memory (GameHost) and has only the members that
 // src/CarDealerShip3.cs calls, written from those calls.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -188,8 +189,7 @@ namespace GTA
         /// <summary>
         /// The cars and peds that have damaged this vehicle.
         /// </summary>
-        internal readonly System.Collections.Generic.List<Entity> DamagedBy =
-            new System.Collections.Generic.List<Entity>();
+        internal readonly List<Entity> DamagedBy = new List<Entity>();
     }
 
     /// <summary>
