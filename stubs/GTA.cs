@@ -303,7 +303,7 @@ namespace GTA
     {
         public static void DisplayText(string text)
         {
-            GameHost.ScreenText = text;
+            DisplayText(text, 0);
         }
 
         /// <summary>

@@ -42,6 +42,18 @@ public class CarDealerShip3Tests
         return car;
     }
 
+    /// <summary>
+    /// A car that has left the stock: on the next tick, not wanted, it shows no prompt and its
+    /// engine is not held off.
+    /// </summary>
+    private void AssertOutOfStock(Vehicle car)
+    {
+        GameHost.Player.WantedLevel = 0;
+        GameHost.FireTick(script);
+        Assert.True(car.EngineRunning);
+        Assert.Equal("", GameHost.ScreenText);
+    }
+
     [Fact]
     public void LoadClearsTheLotAndSpawnsTheStock()
     {
@@ -110,10 +122,7 @@ public class CarDealerShip3Tests
         Assert.Equal(0, GameHost.Player.Money);
         Assert.True(car.EngineRunning);
         Assert.True(car.Released);
-
-        GameHost.FireTick(script);
-        Assert.Equal("", GameHost.ScreenText);
-        Assert.True(car.EngineRunning);
+        AssertOutOfStock(car);
     }
 
     [Fact]
@@ -137,11 +146,7 @@ public class CarDealerShip3Tests
         GameHost.FireTick(script, Keys.G);
         Assert.True(car.EngineRunning);
         Assert.Equal(2, GameHost.Player.WantedLevel);
-
-        GameHost.Player.WantedLevel = 0;
-        GameHost.FireTick(script);
-        Assert.True(car.EngineRunning);
-        Assert.Equal("", GameHost.ScreenText);
+        AssertOutOfStock(car);
     }
 
     [Fact]
@@ -153,11 +158,7 @@ public class CarDealerShip3Tests
         GameHost.FireTick(script);
         Assert.True(car.EngineRunning);
         Assert.Equal(3, GameHost.Player.WantedLevel);
-
-        GameHost.Player.WantedLevel = 0;
-        GameHost.FireTick(script);
-        Assert.True(car.EngineRunning);
-        Assert.Equal("", GameHost.ScreenText);
+        AssertOutOfStock(car);
     }
 
     /// <summary>
