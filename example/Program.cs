@@ -65,7 +65,7 @@ public static class Program
                         {
                             throw new FormatException();
                         }
-                        pressed = new[] { (Keys)Enum.Parse(typeof(Keys), words[1]) };
+                        pressed = pressed.Concat(new[] { (Keys)Enum.Parse(typeof(Keys), words[1]) }).ToArray();
                         break;
                     case "money/1":
                         GameHost.Player.Money = Number(words[1]);
@@ -80,7 +80,7 @@ public static class Program
                         throw new FormatException();
                 }
             }
-            catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
+            catch (Exception e) when (e is FormatException || e is OverflowException)
             {
                 Console.WriteLine(Usage);
                 continue;
@@ -110,7 +110,7 @@ public static class Program
             .OrderBy(vehicle => vehicle.Position.DistanceTo(character.Position)).FirstOrDefault();
         if (nearest == null)
         {
-            throw new ArgumentException("no " + model + " in the world");
+            throw new FormatException("no " + model + " in the world");
         }
         return nearest;
     }

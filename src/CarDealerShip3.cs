@@ -604,7 +604,7 @@ public class CarDealerShip3 : Script
 									base.Player.CanControlCharacter = true;
 									CurrentPed.Task.LeaveVehicle();
 									GTA.Game.DisplayText("");
-									vehlist[i].EngineRunning = false;
+									TheirCurrentCar.EngineRunning = false;
 									// Blocks this script for 3 seconds so the exit animation can
 									// finish before the next tick sees the player still inside and
 									// shows the prompt again.
@@ -616,8 +616,8 @@ public class CarDealerShip3 : Script
 								// the player a head start.
 								if (isKeyPressed(System.Windows.Forms.Keys.G)) {
 									base.Player.CanControlCharacter = true;
-									vehlist[i].EngineRunning = true;
-									RemoveCarFromList(ref vehlist, i);
+									TheirCurrentCar.EngineRunning = true;
+									RemoveCarFromList(ref vehlist, vehlist.IndexOf(TheirCurrentCar));
 									GTA.Game.DisplayText("");
 									base.Wait(3000);
 									// Sets the wanted level to a fixed 2, not an increase.
@@ -665,6 +665,8 @@ public class CarDealerShip3 : Script
 								// add up, but the first one already sets the level to 1.
 								base.Wait(500);
 								base.Player.WantedLevel = 1;
+								// Forgets who damaged the car, so the same damage is not punished again.
+								GTA.Native.Function.Call("CLEAR_CAR_LAST_DAMAGE_ENTITY", vehlist[i]);
 								lol = true;
 							}
 						}
@@ -683,6 +685,7 @@ public class CarDealerShip3 : Script
 							if (base.Player.Character.Position.DistanceTo(vehlist[i].Position) < 80) {
 								base.Wait(500);
 								base.Player.WantedLevel = 1;
+								GTA.Native.Function.Call("CLEAR_CAR_LAST_DAMAGE_ENTITY", vehlist[i]);
 								lol = true;
 							}
 						}

@@ -50,6 +50,9 @@ namespace GTA.Native
                 case "HAS_CAR_BEEN_DAMAGED_BY_CHAR":
                     Vehicle vehicle = (Vehicle)arguments[0].Value;
                     return (T)(object)vehicle.DamagedBy.Contains(arguments[1].Value);
+                case "CLEAR_CAR_LAST_DAMAGE_ENTITY":
+                    ((Vehicle)arguments[0].Value).DamagedBy.Clear();
+                    return default(T);
                 default:
                     throw new NotSupportedException("The stand-in does not compute the native " + name);
             }

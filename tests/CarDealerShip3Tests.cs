@@ -179,12 +179,24 @@ public class CarDealerShip3Tests
         return GameHost.Player.WantedLevel;
     }
 
+    /// <summary>
+    /// The wanted level on the next tick after the player has lost it, still near the damaged car.
+    /// </summary>
+    private int WantedAfterShakingItOff()
+    {
+        GameHost.Player.WantedLevel = 0;
+        GameHost.FireTick(script);
+        return GameHost.Player.WantedLevel;
+    }
+
     [Fact]
     public void DamagingStockWithin80MakesThePlayerWanted()
     {
         // The Blistas stand between y 1099 and 1108.
         Assert.Equal(1, WantedAfterDamage(Lot, false, 0));
+        Assert.Equal(0, WantedAfterShakingItOff());
         Assert.Equal(1, WantedAfterDamage(Lot, true, 0));
+        Assert.Equal(0, WantedAfterShakingItOff());
         Assert.Equal(0, WantedAfterDamage(North(150), false, 0));
         Assert.Equal(3, WantedAfterDamage(Lot, false, 3));
     }
