@@ -752,351 +752,351 @@ public class CarDealerShip3 : Script
 			// Each group below uses the same pattern. Creation is retried after a one-frame wait
 			// until the vehicle exists, because creation can fail while the model is still
 			// loading. The wait also keeps the game running between attempts.
-			Vector3[] Sentinels01 = new Vector3[] {
+			Vector3[] EsperantoSpots = new Vector3[] {
 				new Vector3(-630.6584f, 1029.7181f, 9.6775f),
 				new Vector3(-632.5536f, 1032.7181f, 9.6814f),
 				new Vector3(-632.5536f, 1035.7181f, 9.6814f),
 				new Vector3(-632.5536f, 1038.7181f, 9.6814f)
 			};
-			foreach (Vector3 STLSPos in Sentinels01) {
-				Vehicle Sentinel;
+			foreach (Vector3 Spot in EsperantoSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
 					// GetGroundPosition snaps the stored point to the ground, so the listed height
 					// only needs to be close.
-					Sentinel = World.CreateVehicle("Esperanto", World.GetGroundPosition(STLSPos));
-				} while (!Exists(Sentinel));
+					StockCar = World.CreateVehicle("Esperanto", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
 				// Heading is set after creation because CreateVehicle here takes only a position.
-				Sentinel.Heading = 270;
+				StockCar.Heading = 270;
 				// Only vehicles added to vehlist get a price prompt, the engine lock and damage
 				// policing.
-				vehlist.Add(Sentinel);
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels = new Vector3[] {
+			Vector3[] FeltzerSpots = new Vector3[] {
 				new Vector3(-632.5536f, 1041.7181f, 9.6814f),
 				new Vector3(-633f, 1044.7181f, 9.6814f),
 				new Vector3(-633f, 1047.7181f, 9.6814f),
 				new Vector3(-634f, 1050.7181f, 9.6814f)
 			};
-			foreach (Vector3 STLSPos in Sentinels) {
-				Vehicle Sentinel;
+			foreach (Vector3 Spot in FeltzerSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					Sentinel = World.CreateVehicle("feltzer", World.GetGroundPosition(STLSPos));
-				} while (!Exists(Sentinel));
-				Sentinel.Heading = 270;
-				vehlist.Add(Sentinel);
+					StockCar = World.CreateVehicle("feltzer", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels01f = new Vector3[] {
+			Vector3[] CavalcadeSpots = new Vector3[] {
 				new Vector3(-634f, 1053.7181f, 9.6814f),
 				new Vector3(-634f, 1056.7181f, 9.6814f),
 				new Vector3(-634f, 1059.7181f, 9.6814f),
 				new Vector3(-631, 1062.7181f, 9.6814f)
 			};
-			foreach (Vector3 STLSPos in Sentinels01f) {
-				Vehicle Sentinel;
+			foreach (Vector3 Spot in CavalcadeSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					Sentinel = World.CreateVehicle("Cavalcade", World.GetGroundPosition(STLSPos));
-				} while (!Exists(Sentinel));
-				Sentinel.Heading = 270;
-				vehlist.Add(Sentinel);
+					StockCar = World.CreateVehicle("Cavalcade", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels02 = new Vector3[] {
+			Vector3[] SultanSpots = new Vector3[] {
 				new Vector3(-607.5243f, 1035.3f, 9.6968f),
 				new Vector3(-607.5243f, 1032.3f, 9.6968f),
 				new Vector3(-607.5243f, 1029.3f, 9.6968f),
 				new Vector3(-607.5243f, 1026.3f, 9.6968f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels02) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in SultanSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("sultan", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 90;
-                vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("sultan", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 90;
+                vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels03 = new Vector3[] {
+			Vector3[] SultanRsSpots = new Vector3[] {
 				new Vector3(-619.0148f, 1037.8972f, 9.663f),
 				new Vector3(-619.0148f, 1040.8972f, 9.663f),
 				new Vector3(-619.0148f, 1043.8972f, 9.663f),
 				new Vector3(-612.9f, 1047.7072f, 9.6756f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels03) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in SultanRsSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("sultanrs", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 90;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("sultanrs", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 90;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels04 = new Vector3[] {
+			Vector3[] Pmp600Spots = new Vector3[] {
 				new Vector3(-613.62f, 1050.7072f, 9.6756f),
 				new Vector3(-614.04f, 1053.7072f, 9.6756f),
 				new Vector3(-614.46f, 1056.7072f, 9.6756f),
 				new Vector3(-615.18f, 1059.7072f, 9.6756f),
 				new Vector3(-615.48f, 1062.7072f, 9.6756f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels04) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in Pmp600Spots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("pmp600", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 90;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("pmp600", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 90;
+				vehlist.Add(StockCar);
 			}
 			//motorcycles
-			Vector3[] Sentinels05 = new Vector3[] {
+			Vector3[] FaggioSpots = new Vector3[] {
 				new Vector3(-627.1726f, 1080.5f, 9.4359f),
 				new Vector3(-627.1726f, 1082f, 9.4359f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels05) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in FaggioSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("Faggio", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 270;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("Faggio", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels06 = new Vector3[] {
+			Vector3[] HellfurySpots = new Vector3[] {
 				new Vector3(-627.1726f, 1077.5f, 9.4359f),
 				new Vector3(-627.1726f, 1079f, 9.4359f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels06) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in HellfurySpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("hellfury", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 270;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("hellfury", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels07 = new Vector3[] {
+			Vector3[] SanchezSpots = new Vector3[] {
 				new Vector3(-627.1726f, 1073f, 9.4359f),
 				new Vector3(-627.1726f, 1074.5f, 9.4359f),
 				new Vector3(-627.1726f, 1076f, 9.4359f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels07) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in SanchezSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("sanchez", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 270;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("sanchez", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels08 = new Vector3[] {
+			Vector3[] PcjSpots = new Vector3[] {
 				new Vector3(-627.1726f, 1068.5f, 9.4359f),
 				new Vector3(-627.1726f, 1070f, 9.4359f),
 				new Vector3(-627.1726f, 1071.5f, 9.4359f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels08) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in PcjSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("pcj", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 270;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("pcj", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels09 = new Vector3[] {
+			Vector3[] Nrg900Spots = new Vector3[] {
 				new Vector3(-627.1726f, 1065.5f, 9.4359f),
 				new Vector3(-627.1726f, 1067f, 9.4359f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels09) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in Nrg900Spots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("nrg900", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 270;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("nrg900", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels10 = new Vector3[] {
+			Vector3[] ZombiebSpots = new Vector3[] {
 				new Vector3(-613.7062f, 1068.3063f, 9.4235f),
 				new Vector3(-613.7062f, 1066.8063f, 9.4235f),
 				new Vector3(-613.7062f, 1065.3063f, 9.4235f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels10) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in ZombiebSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("zombieb", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 90;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("zombieb", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 90;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels11 = new Vector3[] {
+			Vector3[] BobberSpots = new Vector3[] {
 				new Vector3(-613.7062f, 1072.8063f, 9.4235f),
 				new Vector3(-613.7062f, 1071.3063f, 9.4235f),
 				new Vector3(-613.7062f, 1069.8063f, 9.4235f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels11) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in BobberSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("bobber", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 90;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("bobber", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 90;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels12 = new Vector3[] {
+			Vector3[] SchafterSpots = new Vector3[] {
 				new Vector3(-612.3064f, 1123.4437f, 9.6586f),
 				new Vector3(-612.3064f, 1120.4437f, 9.6586f),
 				new Vector3(-612.2064f, 1117.4437f, 9.6586f),
 				new Vector3(-612.1064f, 1114.4437f, 9.6586f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels12) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in SchafterSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("Schafter", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 90;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("Schafter", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 90;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels14 = new Vector3[] {
+			Vector3[] MoonbeamSpots = new Vector3[] {
 				new Vector3(-626.1721f, 1158.8007f, 9.6734f),
 				new Vector3(-626.1721f, 1161.8007f, 9.6734f),
 				new Vector3(-626.1721f, 1164.8007f, 9.6734f),
 				new Vector3(-626.1721f, 1167.8007f, 9.6734f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels14) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in MoonbeamSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("Moonbeam", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 270;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("Moonbeam", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels15 = new Vector3[] {
+			Vector3[] MinivanSpots = new Vector3[] {
 				new Vector3(-600.2594f, 1153.741f, 9.6761f),
 				new Vector3(-603.2594f, 1153.741f, 9.6761f),
 				new Vector3(-606.2594f, 1153.741f, 9.6761f),
 				new Vector3(-609.2594f, 1153.741f, 9.6761f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels15) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in MinivanSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("minivan", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 0;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("minivan", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 0;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels16 = new Vector3[] {
+			Vector3[] WestPresSpots = new Vector3[] {
 				new Vector3(-626.1721f, 1152.8007f, 9.6734f),
 				new Vector3(-626.1721f, 1155.8007f, 9.6734f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels16) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in WestPresSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("pres", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 270;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("pres", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels17 = new Vector3[] {
+			Vector3[] WestReblaSpots = new Vector3[] {
 				new Vector3(-630.639f, 1110.1704f, 9.6697f),
 				new Vector3(-630.639f, 1107.1704f, 9.6697f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels17) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in WestReblaSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("rebla", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 270;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("rebla", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels18 = new Vector3[] {
+			Vector3[] RuinerSpots = new Vector3[] {
 				new Vector3(-627.7847f, 1121.8567f, 9.6572f),
 				new Vector3(-627.7847f, 1124.8567f, 9.6572f),
 				new Vector3(-627.7847f, 1127.8567f, 9.6572f),
 				new Vector3(-627.7847f, 1130.8567f, 9.6572f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels18) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in RuinerSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("ruiner", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 270;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("ruiner", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels19 = new Vector3[] {
+			Vector3[] WestSentinelSpots = new Vector3[] {
 				new Vector3(-627.7847f, 1133.8567f, 9.6572f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels19) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in WestSentinelSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
 					// Sentinel appears in two groups with opposite headings, one here and one
 					// below, on opposite sides of the lane.
-					BSentinels = World.CreateVehicle("Sentinel", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 270;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("Sentinel", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 270;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels20 = new Vector3[] {
+			Vector3[] EastSentinelSpots = new Vector3[] {
 				new Vector3(-613.4579f, 1135.5533f, 9.6661f),
 				new Vector3(-613.4579f, 1138.5533f, 9.6661f),
 				new Vector3(-613.4579f, 1141.5533f, 9.6661f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels20) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in EastSentinelSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("Sentinel", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 90;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("Sentinel", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 90;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels21 = new Vector3[] {
+			Vector3[] EastPresSpots = new Vector3[] {
 				new Vector3(-613.4579f, 1144.5533f, 9.6661f),
 				new Vector3(-613.4579f, 1147.5533f, 9.6661f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels21) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in EastPresSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("pres", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 90;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("pres", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 90;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels22 = new Vector3[] {
+			Vector3[] EastReblaSpots = new Vector3[] {
 				new Vector3(-611.8064f, 1111.4437f, 9.6586f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels22) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in EastReblaSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("Rebla", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 90;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("Rebla", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 90;
+				vehlist.Add(StockCar);
 			}
-			Vector3[] Sentinels13 = new Vector3[] {
+			Vector3[] BlistaSpots = new Vector3[] {
 				new Vector3(-607.032f, 1099, 9.7075f),
 				new Vector3(-607.032f, 1102, 9.7075f),
 				new Vector3(-607.032f, 1105, 9.7075f),
 				new Vector3(-607.032f, 1108, 9.7075f)
 			};
-			foreach (Vector3 BSTLSPos in Sentinels13) {
-				Vehicle BSentinels;
+			foreach (Vector3 Spot in BlistaSpots) {
+				Vehicle StockCar;
 				do {
 					base.Wait(1);
-					BSentinels = World.CreateVehicle("Blista", World.GetGroundPosition(BSTLSPos));
-				} while (!Exists(BSentinels));
-				BSentinels.Heading = 90;
-				vehlist.Add(BSentinels);
+					StockCar = World.CreateVehicle("Blista", World.GetGroundPosition(Spot));
+				} while (!Exists(StockCar));
+				StockCar.Heading = 90;
+				vehlist.Add(StockCar);
 			}
 		}
 }
