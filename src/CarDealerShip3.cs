@@ -18,7 +18,7 @@ public class CarDealerShip3 : Script
     /// cover it.
     /// </summary>
     private List<Vehicle> vehlist = new List<Vehicle>();
-    private bool lol = true;
+    private bool wantedForDamage = true;
     /// <summary>
     /// Lot markers. Spawn_Tick and spawnalldacars use each blip's position as the lot centre, so
     /// every blip added here gets the same clearing and spawning.
@@ -28,7 +28,7 @@ public class CarDealerShip3 : Script
     /// True while the stock is present. It stops Spawn_Tick from clearing twice in a row or
     /// spawning twice in a row.
     /// </summary>
-    bool stat = true;
+    bool stockPresent = true;
 
     public CarDealerShip3()
     {
@@ -62,15 +62,15 @@ public class CarDealerShip3 : Script
 
 
           //Clears vehicles near the carlot
-            Vehicle[] CarLotVeh = World.GetVehicles(new Vector3(-620f, 1060f, 9.25f), 150f);
+            Vehicle[] CarLotVehicles = World.GetVehicles(new Vector3(-620f, 1060f, 9.25f), 150f);
 
-            foreach (Vehicle CarLotVehs in CarLotVeh)
+            foreach (Vehicle CarLotVehicle in CarLotVehicles)
             {
                 // The player's own vehicle is kept. The others are only marked as no longer
                 // needed, so the game can remove them in its own time instead of at once.
-                if (CarLotVehs != base.Player.Character.CurrentVehicle)
+                if (CarLotVehicle != base.Player.Character.CurrentVehicle)
                 {
-                    CarLotVehs.NoLongerNeeded();
+                    CarLotVehicle.NoLongerNeeded();
                 }
             }
 
@@ -133,35 +133,35 @@ public class CarDealerShip3 : Script
                     // respawns only after they come back within 200. The 100-unit gap stops the
                     // stock flickering when the player hovers near one boundary. Example: at 250
                     // units nothing changes in either state.
-                    if ((Player.Character.Position.DistanceTo(bliplist[i].Position) >= 300) && stat)
+                    if ((Player.Character.Position.DistanceTo(bliplist[i].Position) >= 300) && stockPresent)
                     {
                         //Clears ped near the carlot
-                        Ped[] Objpeds = World.GetPeds(bliplist[i].Position, 150f);
+                        Ped[] CarLotPeds = World.GetPeds(bliplist[i].Position, 150f);
 
-                        foreach (Ped Objped in Objpeds)
+                        foreach (Ped CarLotPed in CarLotPeds)
                         {
                             // Peds are only released here, not deleted, so nearby people fade out
                             // naturally.
-                            if (!(Objped == base.Player.Character) && !Objped.isRequiredForMission)
+                            if (!(CarLotPed == base.Player.Character) && !CarLotPed.isRequiredForMission)
                             {
-                                Objped.NoLongerNeeded();
+                                CarLotPed.NoLongerNeeded();
                             }
                         }
 
 
                         //Clears vehicles near the carlot
-                            Vehicle[] Objvehicles = World.GetVehicles(bliplist[i].Position, 150f);
+                            Vehicle[] CarLotVehicles = World.GetVehicles(bliplist[i].Position, 150f);
 
-                            foreach (Vehicle Objvehs in Objvehicles)
+                            foreach (Vehicle CarLotVehicle in CarLotVehicles)
                             {
                                 // The vehicle the player is sitting in is never deleted, even if
                                 // it is stock.
-                                if (Objvehs != base.Player.Character.CurrentVehicle)
+                                if (CarLotVehicle != base.Player.Character.CurrentVehicle)
                                 {
                                     // Releasing before deleting means the game no longer holds the
                                     // vehicle as a script-owned entity when it goes.
-                                    Objvehs.NoLongerNeeded();
-                                    Objvehs.Delete();
+                                    CarLotVehicle.NoLongerNeeded();
+                                    CarLotVehicle.Delete();
                                 }
                             }
 
@@ -169,14 +169,14 @@ public class CarDealerShip3 : Script
 
                             // Marks the lot as empty, so the respawn branch below can fire on
                             // return.
-                            stat = false;
+                            stockPresent = false;
                         
                     }
 
 
                     // Checked in the same tick as the clearing branch. After a clear the player is
                     // at 300 units or more, so this cannot fire straight away.
-                    if ((Player.Character.Position.DistanceTo(bliplist[i].Position) < 200) && !stat)
+                    if ((Player.Character.Position.DistanceTo(bliplist[i].Position) < 200) && !stockPresent)
                     {
 
                         // This spawns a full new set into vehlist and does not drop old entries.
@@ -184,7 +184,7 @@ public class CarDealerShip3 : Script
                         // Isincar_Tick.
                         spawnalldacars();
 
-                        stat = true;
+                        stockPresent = true;
                     }
                 }
             }
@@ -667,7 +667,7 @@ public class CarDealerShip3 : Script
 								base.Player.WantedLevel = 1;
 								// Forgets who damaged the car, so the same damage is not punished again.
 								GTA.Native.Function.Call("CLEAR_CAR_LAST_DAMAGE_ENTITY", vehlist[i]);
-								lol = true;
+								wantedForDamage = true;
 							}
 						}
 						//player was already in the car, the vehicle
@@ -686,33 +686,33 @@ public class CarDealerShip3 : Script
 								base.Wait(500);
 								base.Player.WantedLevel = 1;
 								GTA.Native.Function.Call("CLEAR_CAR_LAST_DAMAGE_ENTITY", vehlist[i]);
-								lol = true;
+								wantedForDamage = true;
 							}
 						}
 					}
 				}
 			}
 			// Resets the flag once the wanted level is back to 0.
-			if ((base.Player.WantedLevel == 0 && lol)) {
-				lol = false;
+			if ((base.Player.WantedLevel == 0 && wantedForDamage)) {
+				wantedForDamage = false;
 			}
 		}
 
     //this removes the car from the lists above if the players model is giving the command
-    private void RemoveCarFromList(ref List<Vehicle> bansheelist, int index)
+    private void RemoveCarFromList(ref List<Vehicle> carlist, int index)
     {
         // Does nothing for a null list or an index outside 0 to Count-1. This makes a second
         // removal in the same tick a no-op if the index has run past the end.
-        if (bansheelist != null && index >= 0 && index < bansheelist.Count)
+        if (carlist != null && index >= 0 && index < carlist.Count)
         {
             // A vehicle the game has already removed is skipped for release, but its entry is
             // still taken out of the list.
-            if (Exists(bansheelist[index]))
+            if (Exists(carlist[index]))
             {
-                bansheelist[index].NoLongerNeeded();
+                carlist[index].NoLongerNeeded();
             }
 
-            bansheelist.RemoveAt(index);
+            carlist.RemoveAt(index);
         }
     }
 
@@ -727,24 +727,24 @@ public class CarDealerShip3 : Script
 			for (int i = bliplist.Count - 1; i > - 1; i--) {
 				if (Exists(bliplist[i])) {
 					//Clears ped near the carlot
-					Ped[] Objpeds = World.GetPeds(bliplist[i].Position, 150);
+					Ped[] CarLotPeds = World.GetPeds(bliplist[i].Position, 150);
 
-					foreach (Ped Objped in Objpeds) {
+					foreach (Ped CarLotPed in CarLotPeds) {
 						// Peds near the lot are released, not deleted, so the spawn spots are
 						// cleared only as the game culls them.
-						if (!(Objped == base.Player.Character) && !Objped.isRequiredForMission) {
-							Objped.NoLongerNeeded();
+						if (!(CarLotPed == base.Player.Character) && !CarLotPed.isRequiredForMission) {
+							CarLotPed.NoLongerNeeded();
 						}
 					}
 
 					//Clears vehicles near the carlot
-					Vehicle[] Objvehicles = World.GetVehicles(bliplist[i].Position, 150);
+					Vehicle[] CarLotVehicles = World.GetVehicles(bliplist[i].Position, 150);
 
-					foreach (Vehicle Objvehs in Objvehicles) {
+					foreach (Vehicle CarLotVehicle in CarLotVehicles) {
 						// Vehicles are released rather than deleted here, so a car still parked on
 						// a spot at spawn time can overlap the new stock.
-						if (Objvehs != base.Player.Character.CurrentVehicle) {
-							Objvehs.NoLongerNeeded();
+						if (CarLotVehicle != base.Player.Character.CurrentVehicle) {
+							CarLotVehicle.NoLongerNeeded();
 						}
 					}
 				}
