@@ -230,13 +230,12 @@ public class CarDealerShip3 : Script
 											// elsewhere.
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 25000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											// Releasing the car and dropping it from vehlist makes
 											// it the player's. From then on it is outside the sale
 											// prompt and the damage checks.
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -251,10 +250,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 35000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -270,10 +268,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 32000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -288,10 +285,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 30000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 										} else {
 											GTA.Game.DisplayText("Not enough money, Don't waste out time bum");
@@ -305,10 +301,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 18000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -323,10 +318,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 70000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 										} else {
 											GTA.Game.DisplayText("Not enough money, Don't waste out time bum");
@@ -340,10 +334,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 25000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 										} else {
 											GTA.Game.DisplayText("Not enough money, Don't waste out time bum");
@@ -357,10 +350,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 25000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 										} else {
 											GTA.Game.DisplayText("Not enough money, Don't waste out time bum");
@@ -374,10 +366,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 19000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -392,10 +383,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 35000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -410,10 +400,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 25000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -428,10 +417,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 22000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 										} else {
 											GTA.Game.DisplayText("Not enough money, Don't waste out time bum");
@@ -445,10 +433,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 15000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 										} else {
 											GTA.Game.DisplayText("Not enough money, Don't waste out time bum");
@@ -462,10 +449,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 20000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -480,10 +466,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 7000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -498,10 +483,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 20000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -516,10 +500,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 25000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 										} else {
 											GTA.Game.DisplayText("Not enough money, Don't waste out time bum");
@@ -533,10 +516,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 25000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 										} else {
 											GTA.Game.DisplayText("Not enough money, Don't waste out time bum");
@@ -550,10 +532,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 20000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -568,10 +549,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 12000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -586,10 +566,9 @@ public class CarDealerShip3 : Script
 											GTA.Game.DisplayText("");
 											base.Player.CanControlCharacter = true;
 											base.Player.Money -= 25000;
-											GTA.Vehicle ServerCar = base.Player.Character.CurrentVehicle;
 											vehlist[i].EngineRunning = true;
 											vehlist[i].NoLongerNeeded();
-											ServerCar.NoLongerNeeded();
+											base.Player.Character.CurrentVehicle.NoLongerNeeded();
 											RemoveCarFromList(ref vehlist, i);
 
 										} else {
@@ -622,7 +601,6 @@ public class CarDealerShip3 : Script
 									base.Wait(3000);
 									// Sets the wanted level to a fixed 2, not an increase.
 									base.Player.WantedLevel = 2;
-									GTA.Vehicle CarStealing = base.Player.Character.CurrentVehicle;
 
 								}
 							} else {
@@ -649,15 +627,9 @@ public class CarDealerShip3 : Script
 				// level is never lowered to 1 here.
 				if (Exists(vehlist[i]) && base.Player.WantedLevel == 0) {
 					if (CurrentPed.isInVehicle()) {
-						bool Damaged0;
 						// While driving, damage counts if it was caused by the player's current
 						// car, for example ramming the stock.
-						string nat0 = "Has_Car_Been_Damaged_By_Car";
-						GTA.Native.Parameter[] prms0 = new GTA.Native.Parameter[2];
-						prms0 [0] = vehlist[i];
-						prms0 [1] = CurrentCar;
-						Damaged0 = GTA.Native.Function.Call<bool>(nat0, prms0);
-						if (Damaged0) {
+						if (GTA.Native.Function.Call<bool>("Has_Car_Been_Damaged_By_Car", vehlist[i], CurrentCar)) {
 							// Damage only counts within 80 units of the stock car, so a flag set
 							// long ago cannot raise a wanted level from across the map.
 							if (base.Player.Character.Position.DistanceTo(vehlist[i].Position) < 80) {
@@ -673,15 +645,9 @@ public class CarDealerShip3 : Script
 						//player was already in the car, the vehicle
 						//(may or may not be) scratched by something else.
 					} else {
-						bool Damaged1;
 						// On foot, damage counts if the player's character caused it, for example
 						// by shooting or hitting.
-						string nat1 = "Has_Car_Been_Damaged_By_Char";
-						GTA.Native.Parameter[] prms1 = new GTA.Native.Parameter[2];
-						prms1 [0] = vehlist[i];
-						prms1 [1] = CurrentPed;
-						Damaged1 = GTA.Native.Function.Call<bool>(nat1, prms1);
-						if (Damaged1) {
+						if (GTA.Native.Function.Call<bool>("Has_Car_Been_Damaged_By_Char", vehlist[i], CurrentPed)) {
 							if (base.Player.Character.Position.DistanceTo(vehlist[i].Position) < 80) {
 								base.Wait(500);
 								base.Player.WantedLevel = 1;
