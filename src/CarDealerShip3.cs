@@ -11,7 +11,7 @@ using System.Windows.Forms;
 /// </summary>
 public class CarDealerShip3 : Script
 {
-    private Ped p;
+    private Ped playerPed;
     /// <summary>
     /// Every unbought vehicle spawned for the lot. A vehicle leaves this list once it is bought,
     /// stolen or driven off while wanted. After that, the damage checks in Isincar_Tick no longer
@@ -32,7 +32,7 @@ public class CarDealerShip3 : Script
 
     public CarDealerShip3()
     {
-        p = Player.Character;
+        playerPed = Player.Character;
 
         // Clears the lot area within 250 units before anything is spawned, so the fixed parking
         // spots start empty.
@@ -74,9 +74,9 @@ public class CarDealerShip3 : Script
                 }
             }
 
-            // Read again here, just before spawning, so p refers to the player character as it is
-            // now.
-            p = Player.Character;
+            // Read again here, just before spawning, so playerPed refers to the player character as
+            // it is now.
+            playerPed = Player.Character;
 
             //this spawns in the cars
             spawnalldacars();
@@ -97,13 +97,13 @@ public class CarDealerShip3 : Script
     //Gives the current heading
     private void Heading()
     {
-        GTA.Game.DisplayText(p.Heading + "", 5000);
+        GTA.Game.DisplayText(playerPed.Heading + "", 5000);
 
         //checks if the player is in a vehicle, it also can get the Value
-        if (p.isInVehicle())
+        if (playerPed.isInVehicle())
         {
             int mult = 1;  
-            Function.Call("Get_Car_Model_Value", p.CurrentVehicle, mult);
+            Function.Call("Get_Car_Model_Value", playerPed.CurrentVehicle, mult);
 
             GTA.Game.DisplayText(mult + "", 10000);
         }
@@ -112,7 +112,7 @@ public class CarDealerShip3 : Script
     //Spawns a Bobcat in front of the player
     private void Spawn()
     {
-           World.CreateVehicle("BOBCAT", p.GetOffsetPosition(new Vector3(0f, 5f, 0f)));
+           World.CreateVehicle("BOBCAT", playerPed.GetOffsetPosition(new Vector3(0f, 5f, 0f)));
     }
 
     //Spawn_Tick
