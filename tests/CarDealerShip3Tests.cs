@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job: CarDealerShip3 is created and ticked as the script host does, and the player's
-/// actions come through the stand-in's GameHost.
+/// One test for each thing the script does: CarDealerShip3 is created and ticked as the script
+/// host does, and the player's actions come through the stand-in's GameHost.
 /// </summary>
 public class CarDealerShip3Tests
 {
